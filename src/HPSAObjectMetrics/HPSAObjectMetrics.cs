@@ -51,7 +51,7 @@ namespace HPSAObjectMetrics
 					IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("Caller process is " + parentProcess.ProcessName, IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
 				}
 				
-				if ((parentProcess.ProcessName == "HPSFViewer" || parentProcess.ProcessName == "XMLViewerHPSF") && IXVEVO.SupportFramework.Common.Security.WinTrust.VerifyHPSignature(callerProcessPath))
+				if ((parentProcess.ProcessName == "HPSFViewer" || parentProcess.ProcessName == "XMLViewerHPSF") && VerifyHPSignature(callerProcessPath))
 				{
 					if (IXVEVO.SupportFramework.Common.Utilities.DebugLog.IsDebug)
 					{
@@ -421,7 +421,7 @@ namespace HPSAObjectMetrics
         {
             get
             {
-                return File.Exists(Path.GetPathRoot(Environment.SystemDirectory) + @"Windows\syswow64\notepad.exe");
+                return Environment.Is64BitOperatingSystem;
             }
         }
 		
