@@ -102,19 +102,19 @@ namespace HPSAObjectMetrics
 						charSep[0] = '&';
 						charSep2[0] = '=';
 
-						string[] inParmsSplit = inParameters.Split(charSep);
+						string[] inParmsSplit = inParameters.Split(charSep, StringSplitOptions.RemoveEmptyEntries);
 						
 						foreach (string input in inParmsSplit)
 						{
 							string[] inputSplit  = input.Split(charSep2,2);
 							int split = inputSplit.Length;
 							string name = inputSplit[0];
-							strOut = inputSplit[1];
+							strOut = split > 1 ? inputSplit[1] : string.Empty;
 							
 							if (IXVEVO.SupportFramework.Common.Utilities.DebugLog.IsDebug)
 							{
 								IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("input - name = " + inputSplit[0], IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
-								IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("input - value = " + inputSplit[1], IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
+								IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("input - value = " + strOut, IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
 							}
 
 							switch (name.ToLower())
@@ -248,8 +248,6 @@ namespace HPSAObjectMetrics
             string amendLaunchPath = "";
 
             strCommand = inMessageID;
-            Int16 inContextIDInt = Convert.ToInt16(inContextID);
-            Int16 inValueIDInt = Convert.ToInt16(inValueID);
 
             if (inLaunchID != "")
             {
@@ -270,6 +268,8 @@ namespace HPSAObjectMetrics
             }
             try
             {
+                Int16 inContextIDInt = Convert.ToInt16(inContextID);
+                Int16 inValueIDInt = Convert.ToInt16(inValueID);
                 if (IXVEVO.SupportFramework.Common.Utilities.DebugLog.IsDebug)
                 {
                     IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("Collecting metrics to send", IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);

@@ -39,6 +39,15 @@ namespace HPSAObjectMetrics.Tests
 			Assert.False(File.Exists(ReportFile));
 		}
 
+		[Fact]
+		public void RunTrackerWithoutANumericContextReportsNothingButLaunches()
+		{
+			new Tracker().runTracker("42", "", "x", "/usr/bin/touch", Mark);
+
+			Assert.True(MarkAppears(10000));
+			Assert.False(File.Exists(ReportFile));
+		}
+
 		public override void Dispose()
 		{
 			testLang.Dispose();
