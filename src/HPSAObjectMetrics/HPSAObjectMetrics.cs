@@ -25,7 +25,7 @@ namespace HPSAObjectMetrics
 			IXVEVO.SupportFramework.Common.Utilities.DebugLog.Init(Application.ProductName, false, false);
 			if (IXVEVO.SupportFramework.Common.Utilities.DebugLog.IsDebug)
 			{
-				IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("============Begin " + Application.ProductName + " v" + Application.ProductVersion.ToString() + "============", IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
+				IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("============Begin " + Application.ProductName + " v" + Application.ProductVersion + "============", IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
 			}
 			
 			string inMessageID = string.Empty;
@@ -77,7 +77,7 @@ namespace HPSAObjectMetrics
 
 						string compareToThis = inParametersUrlDecode.ToLower();
 
-						string param = "HPSAObjectMetrics:".ToLower();;
+						string param = "HPSAObjectMetrics:".ToLower();
 
 						//Check if the command is contained in the parameter passed
 						if (compareToThis.Contains(param))
