@@ -379,15 +379,15 @@ namespace HPSAObjectMetrics
 
         public static string GetLangCountryCode()
         {
-            RegistryKey hpProd2Key = null;
+            RegistryKey hphcKey = null;
             string lang = null;
             StringBuilder sb;
             const string subKey = @"Software\Velvito-Calmelix\HPHC";
             try
             {
-                using (hpProd2Key = Registry.LocalMachine.OpenSubKey(subKey))
+                using (hphcKey = Registry.LocalMachine.OpenSubKey(subKey))
                 {
-                    lang = (string)hpProd2Key.GetValue("test_lang", null);
+                    lang = (string)hphcKey.GetValue("test_lang", null);
                     if (!string.IsNullOrEmpty(lang))
                     {
                         return lang;
@@ -399,10 +399,8 @@ namespace HPSAObjectMetrics
             }
             sb = new StringBuilder(64);
             int geoid = GetUserGeoID(16);
-            int langid = System.Globalization.CultureInfo.CurrentUICulture.LCID;
             GetGeoInfo(geoid, 6, sb, 64, System.Globalization.CultureInfo.CurrentUICulture.LCID);
             lang = sb.ToString().Trim();
-            sb = null;
             return lang;
         }
 		
