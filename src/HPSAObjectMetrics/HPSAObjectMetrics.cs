@@ -244,10 +244,7 @@ namespace HPSAObjectMetrics
         public void runTracker(string inMessageID, string inContextID, string inValueID, string inLaunchID, string inExeParams)
         {
             string amendCommand = "";
-            string strCommand = "";
             string amendLaunchPath = "";
-
-            strCommand = inMessageID;
 
             if (inLaunchID != "")
             {
@@ -264,7 +261,7 @@ namespace HPSAObjectMetrics
             }
             if (IXVEVO.SupportFramework.Common.Utilities.DebugLog.IsDebug)
             {
-                IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("HPSA Object Metrics - Perform Click tracking for: "+strCommand, IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
+                IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("HPSA Object Metrics - Perform Click tracking for: "+inMessageID, IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
             }
             try
             {
@@ -280,7 +277,7 @@ namespace HPSAObjectMetrics
                     IXVEVO.SupportFramework.Common.Utilities.DebugLog.LogDebugMessage("perform AddDiagnosticInfo with contextID = " + inContextIDInt + " and valueID = " + inValueIDInt, IXVEVO.SupportFramework.Common.Utilities.DebugLog.IndentType.None);
                 }
                 metrics.AddDiagnosticInfo(inContextIDInt, inValueIDInt);
-                metrics.SendData("HPSAObject_" + strCommand, GetLangCountryCode().Substring(3));
+                metrics.SendData("HPSAObject_" + inMessageID, GetLangCountryCode().Substring(3));
             }
             catch (Exception ex)
             {
