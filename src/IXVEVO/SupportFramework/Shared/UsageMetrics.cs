@@ -236,11 +236,11 @@ namespace IXVEVO.SupportFramework.Shared
 
 		private void addProperty(string type, int index, string value)
 		{
-			object properity = Activator.CreateInstance(propertyType);
-			propertyType.GetProperty("Index").SetValue(properity, index, System.Reflection.BindingFlags.SetProperty, null, null, null);
-			propertyType.GetProperty("Type").SetValue(properity, type, System.Reflection.BindingFlags.SetProperty, null, null, null);
-			propertyType.GetProperty("Value").SetValue(properity, value, System.Reflection.BindingFlags.SetProperty, null, null, null);
-			ApplicationDataObj.GetType().InvokeMember("addProperty", BindingFlags.InvokeMethod, null, ApplicationDataObj, new object[] { properity });
+			object property = Activator.CreateInstance(propertyType);
+			propertyType.GetProperty("Index").SetValue(property, index, System.Reflection.BindingFlags.SetProperty, null, null, null);
+			propertyType.GetProperty("Type").SetValue(property, type, System.Reflection.BindingFlags.SetProperty, null, null, null);
+			propertyType.GetProperty("Value").SetValue(property, value, System.Reflection.BindingFlags.SetProperty, null, null, null);
+			ApplicationDataObj.GetType().InvokeMember("addProperty", BindingFlags.InvokeMethod, null, ApplicationDataObj, new object[] { property });
 		}
 
 		private string getHPSAAssembly()
